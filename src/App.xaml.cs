@@ -110,7 +110,11 @@ namespace Forward_Contact
         // This code will not execute when the application is first launched
         private void Application_Activated(object sender, ActivatedEventArgs e)
         {
-
+            // After tombstoning the app is rebuilt and the contacts are gone; load them again.
+            if (!e.IsApplicationInstancePreserved)
+            {
+                LoadContacts();
+            }
         }
 
         // Code to execute when the application is deactivated (sent to background)

@@ -47,10 +47,11 @@ namespace Forward_Contact
             }
             else
             {
-                (this.ApplicationBar.MenuItems[0] as ApplicationBarMenuItem).Text = "Diasble Contact Data access";
+                (this.ApplicationBar.MenuItems[0] as ApplicationBarMenuItem).Text = "Disable Contact Data access";
 
             }
             this.Loaded += new RoutedEventHandler(MainPage_Loaded);
+            t.Tick += new EventHandler(t_Tick);
         }
 
         private void Allow()
@@ -96,12 +97,10 @@ namespace Forward_Contact
             // only touch the unattached field instance.
             pi = SystemTray.ProgressIndicator;
 
-            pi.IsVisible = true;
+            // The spinner turns only while contacts are loading, which needs access.
+            pi.IsVisible = app.access;
 
             t.Interval = TimeSpan.FromMilliseconds(500);
-            // Tick is subscribed here, once per Loaded; if the page loads again, t_Tick runs once
-            // per subscription on each tick.
-            t.Tick += new EventHandler(t_Tick);
             t.Start();
         }
 
@@ -121,6 +120,7 @@ namespace Forward_Contact
 
                 // FilterPeople holds display names, not contacts, so the search list binds strings
                 // and selection must map back by name.
+                FilterPeople.Clear();
                 foreach (Microsoft.Phone.UserData.Contact c in app.People)
                 {
                     FilterPeople.Add(c.DisplayName);
