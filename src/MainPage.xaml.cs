@@ -450,5 +450,10 @@ namespace Forward_Contact
 
             }
         }
+
+        private void mnuAbout_Click(object sender, EventArgs e)
+        {
+            this.NavigationService.Navigate(new Uri("/Page1.xaml", UriKind.Relative));
+        }
     }
 }
