@@ -434,6 +434,8 @@ namespace Forward_Contact
                     this.app.Settings.Add("access", false);
                     this.app.Settings.Save();
                     this.app.access = false;
+                    // The contacts are cleared below, so a later load of the page must not bind them.
+                    this.app.loaded = false;
 
                     buddies.ItemsSource = SearchBuddies.ItemsSource = null;
                     app.People.Clear();
