@@ -101,7 +101,9 @@ namespace Forward_Contact
             pi.IsVisible = app.access;
 
             t.Interval = TimeSpan.FromMilliseconds(500);
-            t.Start();
+            // Without access nothing loads; Allow() starts the timer once access is given.
+            if (app.access)
+                t.Start();
         }
 
         /// <summary>
@@ -297,7 +299,7 @@ namespace Forward_Contact
                 {
                     foreach (ContactCompanyInformation i in c.Companies)
                     {
-                        msg += "Company : " + i.CompanyName.ToString() + Environment.NewLine;
+                        msg += "Company : " + i.CompanyName + Environment.NewLine;
                         msg += "Job Title : " + i.JobTitle + Environment.NewLine;
                     }
                     foreach (ContactPhoneNumber no in c.PhoneNumbers)

@@ -32,8 +32,8 @@ namespace Forward_Contact.Data
             // Now add each person to a group based on their initials
             foreach (Contact person in People)
             {
-                // An empty DisplayName makes index 0 throw.
-                char firstLetter = char.ToLower(person.DisplayName.ToCharArray()[0]);
+                // An empty DisplayName has no initial and goes to '#'.
+                char firstLetter = person.DisplayName.Length == 0 ? '#' : char.ToLower(person.DisplayName.ToCharArray()[0]);
 
                 // This "group" is a string of one character, the initial
                 if (firstLetter < 'a' || firstLetter > 'z')
