@@ -85,8 +85,8 @@ namespace Forward_Contact
             {
                 foreach (Microsoft.Phone.UserData.Account o in c.Accounts)
                 {
-                    string kk = o.Kind.ToString();
-                    if (kk == "Phone" || kk == "WindowsLive")
+                    string kind = o.Kind.ToString();
+                    if (kind == "Phone" || kind == "WindowsLive")
                     {
                         People.Add(c);
                         break;

@@ -148,7 +148,7 @@ namespace Forward_Contact
         {
             currentSelector = sender as LongListSelector;
 
-            IEasingFunction easingFucntion = new QuadraticEase { EasingMode = EasingMode.EaseOut };
+            IEasingFunction easingFunction = new QuadraticEase { EasingMode = EasingMode.EaseOut };
 
             Storyboard _swivelIn = new Storyboard();
 
@@ -170,14 +170,14 @@ namespace Forward_Contact
                 {
                     KeyTime = TimeSpan.FromMilliseconds(0),
                     Value = -60,
-                    EasingFunction = easingFucntion
+                    EasingFunction = easingFunction
                 };
 
                 EasingDoubleKeyFrame keyFrameTo = new EasingDoubleKeyFrame
                 {
                     KeyTime = TimeSpan.FromMilliseconds(300),
                     Value = 0,
-                    EasingFunction = easingFucntion
+                    EasingFunction = easingFunction
                 };
 
                 keyframes.KeyFrames.Add(keyFrameFrom);
@@ -208,9 +208,9 @@ namespace Forward_Contact
             Dispatcher.BeginInvoke(() =>
             {
 
-                IEasingFunction easingFucntion = new QuadraticEase { EasingMode = EasingMode.EaseOut };
+                IEasingFunction easingFunction = new QuadraticEase { EasingMode = EasingMode.EaseOut };
 
-                Storyboard _swivelIn = new Storyboard();
+                Storyboard _swivelHide = new Storyboard();
 
                 ItemsControl _itemsControl = e.ItemsControl;
                 foreach (object item in _itemsControl.Items)
@@ -228,14 +228,14 @@ namespace Forward_Contact
                     {
                         KeyTime = TimeSpan.FromMilliseconds(0),
                         Value = 0,
-                        EasingFunction = easingFucntion
+                        EasingFunction = easingFunction
                     };
 
                     EasingDoubleKeyFrame keyFrameTo = new EasingDoubleKeyFrame
                     {
                         KeyTime = TimeSpan.FromMilliseconds(150),
                         Value = 90,
-                        EasingFunction = easingFucntion
+                        EasingFunction = easingFunction
                     };
 
                     keyframes.KeyFrames.Add(keyFrameFrom);
@@ -244,12 +244,12 @@ namespace Forward_Contact
                     Storyboard.SetTargetProperty(keyframes, new PropertyPath(PlaneProjection.RotationXProperty));
                     Storyboard.SetTarget(keyframes, border.Projection);
 
-                    _swivelIn.Children.Add(keyframes);
+                    _swivelHide.Children.Add(keyframes);
                 }
 
-                _swivelIn.Completed += new EventHandler(_swivelHide_Completed);
+                _swivelHide.Completed += new EventHandler(_swivelHide_Completed);
 
-                _swivelIn.Begin();
+                _swivelHide.Begin();
             });
         }
 

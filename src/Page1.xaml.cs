@@ -30,8 +30,8 @@ namespace Forward_Contact
         private void hyperlinkButton2_Click(object sender, RoutedEventArgs e)
         {
             // The task opens only after the user confirms with OK.
-            MessageBoxResult resultt = MessageBox.Show("Get Technical support via E-Mail ?", "Technical Support", MessageBoxButton.OKCancel);
-            if (resultt == MessageBoxResult.OK)
+            MessageBoxResult result = MessageBox.Show("Get Technical support via E-Mail ?", "Technical Support", MessageBoxButton.OKCancel);
+            if (result == MessageBoxResult.OK)
             {
                 EmailComposeTask email = new EmailComposeTask();
                 email.Subject = "Forward Contact 1.6 - Technical Support";
