@@ -312,13 +312,12 @@ namespace Forward_Contact
                     }
                     foreach (ContactAddress add in c.Addresses)
                     {
-                        string Address = "";
-                        Address += add.PhysicalAddress.AddressLine1 + ", " + add.PhysicalAddress.City + ", " + add.PhysicalAddress.StateProvince + ", " + add.PhysicalAddress.CountryRegion + ". " + add.PhysicalAddress.PostalCode + ".";
+                        string Address = add.PhysicalAddress.AddressLine1 + ", " + add.PhysicalAddress.City + ", " + add.PhysicalAddress.StateProvince + ", " + add.PhysicalAddress.CountryRegion + ". " + add.PhysicalAddress.PostalCode + ".";
                         msg += "Address (" + add.Kind + ") : " + Address + Environment.NewLine;
                     }
                     foreach (string website in c.Websites)
                     {
-                        msg += "Website : " + website.ToString() + Environment.NewLine;
+                        msg += "Website : " + website + Environment.NewLine;
                     }
                     foreach (DateTime Birthday in c.Birthdays)
                     {
@@ -326,7 +325,7 @@ namespace Forward_Contact
                     }
                     foreach (string Note in c.Notes)
                     {
-                        msg += "Note : " + Note.ToString() + Environment.NewLine;
+                        msg += "Note : " + Note + Environment.NewLine;
                     }
                     break;
                 }
